@@ -2018,7 +2018,7 @@ namespace Hacky_Sack
             // keepy-uppy time trial is 1, freestyle endurance is 2 and freestyle time trial is 3.
             // Other code tests "eventCode > 1" to mean freestyle, so this numbering must stay as
             // it is.
-            eventCode = (Game1.gameType == Game1.Gamemode.keepUp) ? ((Game1.timeTrial == true) ? 1 : 0) : ((Game1.timeTrial == true) ? 3 : 2);
+            eventCode = (Game1.gameType == Game1.GameType.keepUp) ? ((Game1.timeTrial == true) ? 1 : 0) : ((Game1.timeTrial == true) ? 3 : 2);
             stage = 0;
             preGameHudVect.X = Game1.graphics.GraphicsDevice.Viewport.Bounds.Right;
             eventSubType = "MEN'S " + ((eventCode == 0) ? "KEEPY-UPPY: ENDURANCE" : (eventCode == 1) ? "KEEPY-UPPY: TIME TRIAL" : (eventCode == 2) ? "FREESTYLE: ENDURANCE" : "FREESTYLE: TIME TRIAL");

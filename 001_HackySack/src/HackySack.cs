@@ -456,7 +456,7 @@ namespace Hacky_Sack
             calculateFootPosition(player, index);
 
             //based on foot rect x value and position
-            //tricks index*foot is trickKey
+            //trickIndex + foot * 24 is trickKey
 
             //calculation based on trick strings
             if (player.trainerRect[0].Center.X > player.trainerRect[1].Center.X)
@@ -464,8 +464,8 @@ namespace Hacky_Sack
             else
                 trickIndex = (position == 0 ? 0 : (position == 1 ? 1 : (position == 2 ? 2 : 3)));
 
-            // The key is trickIndex×(foot+1). The largest, 23×2 = 46, stays within the 48 flags.
-            if (!tricksPerformed[trickIndex * (foot + 1)])
+            // The key is trickIndex + foot * 24: 24 flags for each foot fill the 48.
+            if (!tricksPerformed[trickIndex + foot * 24])
             {
                 bool allPerformed = true;
 
@@ -474,7 +474,7 @@ namespace Hacky_Sack
                 Game1.gamePlay.createTrickMessage((foot == 0 ? "LEFT " : "RIGHT ") + trickStrings[trickIndex]);
                 //update score and current score
 
-                tricksPerformed[trickIndex * (foot + 1)] = true;
+                tricksPerformed[trickIndex + foot * 24] = true;
 
                 //check if all registered
                 for (int c = 0; c < tricksPerformed.Length; c++)
@@ -505,7 +505,7 @@ namespace Hacky_Sack
             calculateFootPosition(player, index);
 
             //based on foot rect x value and position
-            //tricks index*foot is trickKey
+            //trickIndex + foot * 24 is trickKey
             //kick is behind y value
 
             if (player.trainerRect[0].X > player.trainerRect[1].Right)
@@ -513,7 +513,7 @@ namespace Hacky_Sack
             else
                 trickIndex = (position == 0 ? 8 : (position == 1 ? 9 : (position == 2 ? 10 : 11)));
 
-            if (!tricksPerformed[trickIndex * (foot + 1)])
+            if (!tricksPerformed[trickIndex + foot * 24])
             {
                 bool allPerformed = true;
 
@@ -521,7 +521,7 @@ namespace Hacky_Sack
                 Game1.gamePlay.createTrickMessage((foot == 0 ? "LEFT " : "RIGHT ") + trickStrings[trickIndex]);
                 //update score and current score
 
-                tricksPerformed[trickIndex * (foot + 1)] = true;
+                tricksPerformed[trickIndex + foot * 24] = true;
 
                 //check if all registered
                 for (int c = 0; c < tricksPerformed.Length; c++)
@@ -550,7 +550,7 @@ namespace Hacky_Sack
             calculateFootPosition(player, index);
 
             //based on foot rect x value and position
-            //tricks index*foot is trickKey
+            //trickIndex + foot * 24 is trickKey
             //kick is behind x and y value
 
             if (player.trainerRect[0].X > player.trainerRect[1].Right)
@@ -558,7 +558,7 @@ namespace Hacky_Sack
             else
                 trickIndex = (position == 0 ? 16 : (position == 1 ? 17 : (position == 2 ? 18 : 19)));
 
-            if (!tricksPerformed[trickIndex * (foot+1)])
+            if (!tricksPerformed[trickIndex + foot * 24])
             {
                 bool allPerformed = true;
 
@@ -566,7 +566,7 @@ namespace Hacky_Sack
                 Game1.gamePlay.createTrickMessage((foot == 0 ? "LEFT " : "RIGHT ") + trickStrings[trickIndex]);
                 //update score and current score
 
-                tricksPerformed[trickIndex * (foot + 1)] = true;
+                tricksPerformed[trickIndex + foot * 24] = true;
 
                 //check if all registered
                 for (int c = 0; c < tricksPerformed.Length; c++)

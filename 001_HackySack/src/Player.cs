@@ -1245,8 +1245,8 @@ namespace Hacky_Sack
                 #region State Ready
                 case State.ready:
 
-                    // This checks controller 0 for Start, whatever this player's number is.
-                    if (Game1.controllingPlayers.buttonPressed(0, Buttons.Start))
+                    // This checks controller 0 for A, whatever this player's number is.
+                    if (Game1.controllingPlayers.buttonPressed(0, Buttons.A))
                     {
                         selectRandomStartingStance();
                         Game1.hackySack.resetPosition(ankleJoints[1]);

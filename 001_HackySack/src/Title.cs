@@ -114,8 +114,8 @@ namespace Hacky_Sack
             {
                 case State.title:
                     // The scoreboards open only once the title has moved past its splash stage
-                    // (state not NONE), so Y does nothing on the splash screen.
-                    if (controllingPlayers.buttonPressed(0, Buttons.Y) && title.getState != StandardTitle.State.NONE)
+                    // (state not splashScreen), so Y does nothing on the splash screen.
+                    if (controllingPlayers.buttonPressed(0, Buttons.Y) && title.getState != StandardTitle.State.splashScreen)
                     {
                         // Switch on score boards.
                         highScoresUI.setUpPage(0, 0);
@@ -132,7 +132,7 @@ namespace Hacky_Sack
 
                     // If the title screen has faded up, and the onlinedatasyncmanager is ready for action or enabled do nothing. Otherwise we need to wait for it to be ready or flipped on.
                     int buttonPressed = 0;
-                    if (title.getState == StandardTitle.State.NONE)
+                    if (title.getState == StandardTitle.State.splashScreen)
                     {
                         // While score syncing is running or stopping, the title gets no update, so
                         // no menu choice can be made; the please-wait text is drawn in its place
@@ -232,7 +232,7 @@ namespace Hacky_Sack
                 case State.title:
                     drawTitleBackground();
                     // If the title screen if not up, the border should not be drawn yet.
-                    if (title.getState != StandardTitle.State.NONE)
+                    if (title.getState != StandardTitle.State.splashScreen)
                     {
                         drawTitleBorder();
                         title.draw(spriteBatch);
@@ -283,9 +283,9 @@ namespace Hacky_Sack
                     break;
 
                 case State.more:
-                    // The background and border are drawn only behind the more menu's title and
-                    // tournament pages; its other pages draw over nothing from this class.
-                    if (more.getState == StandardMoreMenu.State.title || more.getState == StandardMoreMenu.State.tournament)
+                    // The background and border are drawn only behind the more menu's browse page; its
+                    // other pages draw over nothing from this class.
+                    if (more.getState == StandardMoreMenu.State.browse)
                     {
                         drawTitleBackground();
                         drawTitleBorder();
