@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using Hacky_Sack;
 using Microsoft.Xna.Framework;
+using MyFirstLibrary;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -56,18 +57,23 @@ namespace Tests
         public override void Update(GameTime gameTime)
         {
             if (statesSeen.Count == 0 || statesSeen[statesSeen.Count - 1] != Game1.state) statesSeen.Add(Game1.state);
+            // One action a frame, so that actions called one after another see frames one after another.
             Action action;
-            while (work.TryDequeue(out action)) action();
+            if (work.TryDequeue(out action)) action();
             Interlocked.Increment(ref frames);
         }
 
-        /// <summary>Runs an action on the game's thread, between frames, and waits for it.</summary>
-        public void onGame(Action action)
+        /// <summary>
+        /// Runs actions on the game's thread, each after the Update of a frame of its own, in
+        /// order, and waits for them.
+        /// </summary>
+        public void onGame(params Action[] actions)
         {
             Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            using (CountdownEvent done = new CountdownEvent(actions.Length))
             {
-                work.Enqueue(() => { try { action(); } catch (Exception e) { error = e; } done.Set(); });
+                foreach (Action action in actions)
+                    work.Enqueue(() => { try { action(); } catch (Exception e) { error = error ?? e; } done.Signal(); });
                 if (!done.Wait(TimeSpan.FromSeconds(60))) throw new TimeoutException("the game stopped running");
             }
             if (error != null) throw new Exception("on the game's thread", error);
@@ -112,6 +118,19 @@ namespace Tests
         {
             onGame(() => { Game1.returnToSplashScreen(); });
             step(2);
+        }
+
+        /// <summary>From the splash, START and on to the main menu once the border is in.</summary>
+        public void toMainMenu()
+        {
+            toSplash();
+            tap("START");
+            Assert.True(waitFor(() => field(Game1.title, "state").ToString() == "title" && titleState() == StandardTitle.State.main, 600));
+        }
+
+        public StandardTitle.State titleState()
+        {
+            return ((StandardTitle)field(Game1.title, "title")).getState;
         }
     }
 
