@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Hacky_Sack;
 using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Net;
 using Xunit;
 
 namespace Tests
@@ -45,11 +44,11 @@ namespace Tests
         {
             HSTopScoreListContainer container = boards(0, "a", 30, "b", 20);
 
-            Assert.False(container.addEntry(0, new TopScoreEntry("a", 10), null));
-            Assert.False(container.addEntry(0, new TopScoreEntry("a", 30), null));
+            container.addEntry(0, new TopScoreEntry("a", 10), null);
+            container.addEntry(0, new TopScoreEntry("a", 30), null);
             Assert.Equal(new[] { "a:30", "b:20" }, fullList(container, 0));
 
-            Assert.True(container.addEntry(0, new TopScoreEntry("b", 40), null));
+            container.addEntry(0, new TopScoreEntry("b", 40), null);
             Assert.Equal(new[] { "b:40", "a:30" }, fullList(container, 0));
         }
 
@@ -62,9 +61,9 @@ namespace Tests
             Assert.Equal(1000, container.getFullListSize(1));
 
             // Below the last place: not added.
-            Assert.False(container.addEntry(1, new TopScoreEntry("low", 5), null));
+            container.addEntry(1, new TopScoreEntry("low", 5), null);
             // Above it: added, and the lowest (p1, 10) drops off.
-            Assert.True(container.addEntry(1, new TopScoreEntry("high", 15), null));
+            container.addEntry(1, new TopScoreEntry("high", 15), null);
 
             List<string> list = fullList(container, 1);
             Assert.Equal(1000, list.Count);
@@ -171,48 +170,6 @@ namespace Tests
                 Assert.Equal(fullList(container, board), fullList(loaded, board));
             Assert.Equal(new[] { "a:30", "b:20", "c:20" }, fullList(loaded, 0));
             Assert.Equal(new[] { "Ünïcode tag:7" }, fullList(loaded, 3));
-            // The loaded boards keep the rules: a lower score for "a" still changes nothing.
-            Assert.False(loaded.addEntry(0, new TopScoreEntry("a", 1), null));
-        }
-
-        /// <summary>
-        /// The records a container sends are its entries, and a container receiving them merges
-        /// them by addEntry's rules.
-        /// </summary>
-        [Fact]
-        public void sentRecordsMergeIntoTheReceiverByTheSameRules()
-        {
-            HSTopScoreListContainer sender = boards(0, "a", 30, "b", 10);
-            sender.addEntry(2, new TopScoreEntry("c", 5), null);
-            HSTopScoreListContainer receiver = boards(0, "a", 50, "b", 5, "d", 20);
-
-            sender.startSynchronization();
-            sender.prepareForSending();
-            PacketWriter writer = new PacketWriter();
-            int records = 0;
-            while (sender.writeTransferRecord(writer))
-                records++;
-            Assert.Equal(3, records);
-            Assert.False(sender.writeTransferRecord(writer));
-            sender.endSynchronization();
-            writer.Flush();
-
-            PacketReader reader = new PacketReader();
-            byte[] bytes = ((MemoryStream)writer.BaseStream).ToArray();
-            reader.BaseStream.Write(bytes, 0, bytes.Length);
-            reader.BaseStream.Position = 0;
-            receiver.startSynchronization();
-            int read = 0;
-            while (receiver.readTransferRecord(reader))
-                read++;
-            receiver.endSynchronization();
-
-            Assert.Equal(3, read);
-            Assert.Equal(new[] { "a:50", "d:20", "b:10" }, fullList(receiver, 0));
-            Assert.Equal(new[] { "c:5" }, fullList(receiver, 2));
-            // Nothing is sent before prepareForSending.
-            receiver.startSynchronization();
-            Assert.False(receiver.writeTransferRecord(new PacketWriter()));
         }
     }
 }

@@ -1,20 +1,19 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
 using MyFirstLibrary;
+
 namespace Hacky_Sack
 {
     /// <summary>
-    /// One gamertag's score on one board. Gamertag and Score are fixed when it is made;
-    /// RankAtLastPageFill is set each time a page fill hands the entry out.
+    /// One gamertag's score on one board. RankAtLastPageFill is set each time a page fill hands
+    /// the entry out.
     /// </summary>
     public class TopScoreEntry
     {
         string gamertag;
         int score;
-        int rankAtLastPageFill = 0;
 
         public TopScoreEntry(string Gamertag, int Score)
         {
@@ -30,14 +29,9 @@ namespace Hacky_Sack
             get { return score; }
         }
         /// <summary>
-        /// The 1-based place on the list that was paged last: the full list or the friends list,
-        /// so the same entry can be 40th one time and 2nd the next. 0 until a page holds it.
+        /// The 1-based place on the list that was paged last: the full list or the friends list.
         /// </summary>
-        public int RankAtLastPageFill
-        {
-            get { return rankAtLastPageFill; }
-            internal set { rankAtLastPageFill = value; }
-        }
+        public int RankAtLastPageFill { get; set; }
     }
 
     /// <summary>
@@ -51,28 +45,12 @@ namespace Hacky_Sack
         List<TopScoreEntry>[] scoreBoards;
         int maxEntries;
 
-        /// <summary>
-        /// One record waiting to be sent: the board it belongs to and a copy of its entry.
-        /// </summary>
-        struct TransferRecord
-        {
-            public int board;
-            public string gamertag;
-            public int score;
-        }
-        /// <summary>
-        /// Filled by prepareForSending, emptied by writeTransferRecord one record at a time. Null
-        /// when nothing has been prepared.
-        /// </summary>
-        List<TransferRecord> sendQueue;
+        // Filled by prepareForSending: each record's board and entry, sent one a call.
+        List<KeyValuePair<int, TopScoreEntry>> sendQueue = new List<KeyValuePair<int, TopScoreEntry>>();
         int sendIndex = 0;
 
         public HSTopScoreListContainer(int numberBoards, int MaxEntries)
         {
-            if (numberBoards < 0)
-                throw new ArgumentOutOfRangeException("numberBoards");
-            if (MaxEntries < 0)
-                throw new ArgumentOutOfRangeException("MaxEntries");
             maxEntries = MaxEntries;
             scoreBoards = new List<TopScoreEntry>[numberBoards];
             for (int i = 0; i < numberBoards; i++)
@@ -81,56 +59,34 @@ namespace Hacky_Sack
             }
         }
         /// <summary>
-        /// Reads the boards in the layout that save writes. Entries go back in through addEntry, so
-        /// a file edited by hand still loads sorted, one entry per gamertag and within the cap.
-        /// Anything that does not fit the layout throws, and Storage.DoLoadGame then starts from
-        /// empty boards.
+        /// Reads the boards in the layout that save writes; the entries go back in through
+        /// addEntry.
         /// </summary>
         public HSTopScoreListContainer(BinaryReader reader)
-            : this(readCount(reader, boardsLeftIn(reader)), readCount(reader, int.MaxValue))
+            : this(reader.ReadInt32(), reader.ReadInt32())
         {
             for (int i = 0; i < scoreBoards.Length; i++)
             {
-                int count = readCount(reader, maxEntries);
+                int count = reader.ReadInt32();
                 for (int j = 0; j < count; j++)
                 {
-                    string gamertag = reader.ReadString();
-                    int score = reader.ReadInt32();
-                    addEntry(i, new TopScoreEntry(gamertag, score), null);
+                    addEntry(i, new TopScoreEntry(reader.ReadString(), reader.ReadInt32()), null);
                 }
             }
         }
         /// <summary>
-        /// Each board takes at least its 4-byte count, so a damaged board count is caught here
-        /// before it can size a huge array.
-        /// </summary>
-        static int boardsLeftIn(BinaryReader reader)
-        {
-            if (!reader.BaseStream.CanSeek)
-                return int.MaxValue;
-            return (int)Math.Min(int.MaxValue, (reader.BaseStream.Length - reader.BaseStream.Position - 8) / 4);
-        }
-        static int readCount(BinaryReader reader, int max)
-        {
-            int count = reader.ReadInt32();
-            if (count < 0 || count > max)
-                throw new InvalidDataException("count " + count + " is outside 0 to " + max);
-            return count;
-        }
-        /// <summary>
-        /// savegame.sav, all little-endian as BinaryWriter writes it:
-        /// int32 number of boards, int32 entries allowed per board, then for each board an int32
-        /// entry count followed by that many entries, each a gamertag (BinaryWriter string: a
-        /// 7-bit encoded byte length, then UTF-8) and an int32 score, highest score first.
+        /// savegame.sav: int32 number of boards, int32 entries allowed per board, then for each
+        /// board an int32 entry count followed by its entries, each a gamertag string and an int32
+        /// score, highest score first.
         /// </summary>
         public void save(BinaryWriter writer)
         {
             writer.Write(scoreBoards.Length);
             writer.Write(maxEntries);
-            for (int i = 0; i < scoreBoards.Length; i++)
+            foreach (List<TopScoreEntry> board in scoreBoards)
             {
-                writer.Write(scoreBoards[i].Count);
-                foreach (TopScoreEntry entry in scoreBoards[i])
+                writer.Write(board.Count);
+                foreach (TopScoreEntry entry in board)
                 {
                     writer.Write(entry.Gamertag);
                     writer.Write(entry.Score);
@@ -140,55 +96,37 @@ namespace Hacky_Sack
         }
 
         /// <summary>
-        /// Puts entry on board scoreBoardIndex. A gamertag already on the board is replaced only by
-        /// a higher score; an equal score goes below the scores already there, so the first to
-        /// reach it keeps the higher place. When the board is full the lowest entry drops off, and
-        /// an entry that would land below the last place is not added. Returns true if the board
-        /// changed.
+        /// Puts entry on its board. A gamertag already on the board is replaced only by a higher
+        /// score; an equal score goes below the scores already there. When the board is full the
+        /// lowest entry drops off.
         /// </summary>
-        public bool addEntry(int scoreBoardIndex, TopScoreEntry entry, OnlineDataSyncManager onlineDataSyncManager)
+        public void addEntry(int scoreBoardIndex, TopScoreEntry entry, OnlineDataSyncManager onlineDataSyncManager)
         {
-            // onlineDataSyncManager goes unused: each exchange sends the whole list afresh, so
-            // there is nothing to tell it about a new entry.
-            if (!isBoard(scoreBoardIndex) || entry == null || string.IsNullOrEmpty(entry.Gamertag))
-                return false;
+            // onlineDataSyncManager goes unused: each exchange sends the whole list afresh.
             List<TopScoreEntry> board = scoreBoards[scoreBoardIndex];
-            int existing = indexOfGamertag(board, entry.Gamertag);
+            int existing = board.FindIndex(e => e.Gamertag == entry.Gamertag);
             if (existing >= 0)
             {
                 if (board[existing].Score >= entry.Score)
-                    return false;
+                    return;
                 board.RemoveAt(existing);
             }
-            // The list is sorted, so the new place is just past the last score that is not lower.
-            int place = 0;
-            while (place < board.Count && board[place].Score >= entry.Score)
-                place++;
-            if (place >= maxEntries)
-                return false;
-            board.Insert(place, entry);
+            int place = board.FindIndex(e => e.Score < entry.Score);
+            board.Insert(place < 0 ? board.Count : place, entry);
             if (board.Count > maxEntries)
                 board.RemoveAt(board.Count - 1);
-            return true;
         }
 
         public int getFullListSize(int scoreBoardIndex)
         {
-            if (!isBoard(scoreBoardIndex))
-                return 0;
             return scoreBoards[scoreBoardIndex].Count;
         }
         /// <summary>
         /// Fills page with the entries from pageIndex * page.Length on; rows past the end of the
-        /// list are null. With 25 entries and 10 rows, page 2 holds ranks 21 to 25 and five nulls.
+        /// list are null.
         /// </summary>
         public void fillPageFromFullList(int scoreBoardIndex, int pageIndex, TopScoreEntry[] page)
         {
-            if (!isBoard(scoreBoardIndex))
-            {
-                fillPage(new List<TopScoreEntry>(), pageIndex, page);
-                return;
-            }
             fillPage(scoreBoards[scoreBoardIndex], pageIndex, page);
         }
         /// <summary>
@@ -198,162 +136,87 @@ namespace Hacky_Sack
         {
             return filteredList(scoreBoardIndex, gamer).Count;
         }
-        /// <summary>
-        /// As fillPageFromFullList, over the friends list; ranks are places on the friends list.
-        /// </summary>
         public void fillPageFromFilteredList(int scoreBoardIndex, int pageIndex, TopScoreEntry[] page, SignedInGamer gamer)
         {
             fillPage(filteredList(scoreBoardIndex, gamer), pageIndex, page);
         }
         /// <summary>
         /// Fills the page of the full list that holds gamertag's entry, or the first page when the
-        /// gamertag has none. Returns the page index that was filled.
+        /// gamertag has none.
         /// </summary>
-        public int fillPageThatContainsGamertagFromFullList(int scoreBoardIndex, TopScoreEntry[] page, string gamertag)
+        public void fillPageThatContainsGamertagFromFullList(int scoreBoardIndex, TopScoreEntry[] page, string gamertag)
         {
-            int pageIndex = 0;
-            if (isBoard(scoreBoardIndex) && page != null && page.Length > 0)
-            {
-                int index = indexOfGamertag(scoreBoards[scoreBoardIndex], gamertag);
-                if (index >= 0)
-                    pageIndex = index / page.Length;
-            }
-            fillPageFromFullList(scoreBoardIndex, pageIndex, page);
-            return pageIndex;
+            int index = scoreBoards[scoreBoardIndex].FindIndex(e => e.Gamertag == gamertag);
+            fillPage(scoreBoards[scoreBoardIndex], index < 0 ? 0 : index / page.Length, page);
         }
 
-        bool isBoard(int scoreBoardIndex)
-        {
-            return scoreBoardIndex >= 0 && scoreBoardIndex < scoreBoards.Length;
-        }
-        static int indexOfGamertag(List<TopScoreEntry> list, string gamertag)
-        {
-            for (int i = 0; i < list.Count; i++)
-            {
-                if (list[i].Gamertag == gamertag)
-                    return i;
-            }
-            return -1;
-        }
         static void fillPage(List<TopScoreEntry> list, int pageIndex, TopScoreEntry[] page)
         {
-            if (page == null)
-                return;
             for (int i = 0; i < page.Length; i++)
             {
-                // long, so a huge pageIndex cannot wrap round to a real row.
-                long index = (long)pageIndex * page.Length + i;
-                if (index >= 0 && index < list.Count)
-                {
-                    page[i] = list[(int)index];
-                    page[i].RankAtLastPageFill = (int)index + 1;
-                }
-                else
-                {
-                    page[i] = null;
-                }
+                int index = pageIndex * page.Length + i;
+                page[i] = index < list.Count ? list[index] : null;
+                if (page[i] != null)
+                    page[i].RankAtLastPageFill = index + 1;
             }
         }
         List<TopScoreEntry> filteredList(int scoreBoardIndex, SignedInGamer gamer)
         {
-            List<TopScoreEntry> list = new List<TopScoreEntry>();
-            if (!isBoard(scoreBoardIndex) || gamer == null)
-                return list;
-            HashSet<string> gamertags = new HashSet<string>();
-            gamertags.Add(gamer.Gamertag);
-            try
+            List<string> gamertags = new List<string> { gamer.Gamertag };
+            foreach (FriendGamer friend in gamer.GetFriends())
             {
-                foreach (FriendGamer friend in gamer.GetFriends())
-                {
-                    gamertags.Add(friend.Gamertag);
-                }
+                gamertags.Add(friend.Gamertag);
             }
-            catch (Exception)
-            {
-                //without a friends list the gamer's own entry is still shown
-            }
-            foreach (TopScoreEntry entry in scoreBoards[scoreBoardIndex])
-            {
-                if (gamertags.Contains(entry.Gamertag))
-                    list.Add(entry);
-            }
-            return list;
+            return scoreBoards[scoreBoardIndex].FindAll(e => gamertags.Contains(e.Gamertag));
         }
 
         #region IOnlineSyncTarget
-        /// <summary>
-        /// A new exchange begins; nothing is queued until prepareForSending.
-        /// </summary>
         public void startSynchronization()
         {
-            sendQueue = null;
-            sendIndex = 0;
+            sendQueue.Clear();
         }
         public void endSynchronization()
         {
-            sendQueue = null;
-            sendIndex = 0;
+            sendQueue.Clear();
         }
         /// <summary>
-        /// Copies every entry of every board into the send queue, so entries received or added
-        /// while sending neither change nor join what is sent. Each call starts the queue again
-        /// from the first record.
+        /// Takes every entry of every board to send, so entries received or added while sending
+        /// don't change what is sent.
         /// </summary>
         public void prepareForSending()
         {
-            sendQueue = new List<TransferRecord>();
+            sendQueue.Clear();
             sendIndex = 0;
             for (int i = 0; i < scoreBoards.Length; i++)
             {
                 foreach (TopScoreEntry entry in scoreBoards[i])
                 {
-                    TransferRecord record;
-                    record.board = i;
-                    record.gamertag = entry.Gamertag;
-                    record.score = entry.Score;
-                    sendQueue.Add(record);
+                    sendQueue.Add(new KeyValuePair<int, TopScoreEntry>(i, entry));
                 }
             }
         }
         /// <summary>
-        /// Writes the next queued record: int32 board index, gamertag (BinaryWriter string), int32
-        /// score. Returns false, writing nothing, when none is left or nothing was prepared.
+        /// Writes the next record, board index, gamertag and score; false when none is left.
         /// </summary>
         public bool writeTransferRecord(PacketWriter writer)
         {
-            if (sendQueue == null || sendIndex >= sendQueue.Count)
+            if (sendIndex >= sendQueue.Count)
                 return false;
-            TransferRecord record = sendQueue[sendIndex];
+            writer.Write(sendQueue[sendIndex].Key);
+            writer.Write(sendQueue[sendIndex].Value.Gamertag);
+            writer.Write(sendQueue[sendIndex].Value.Score);
             sendIndex++;
-            writer.Write(record.board);
-            writer.Write(record.gamertag);
-            writer.Write(record.score);
             return true;
         }
         /// <summary>
-        /// Reads one record in the layout writeTransferRecord writes and merges it by addEntry's
-        /// rules. Returns true when a record was read, whether or not it changed a board (one for
-        /// a board this container does not have is skipped), and false when the reader holds no
-        /// whole record, so a packet of several records can be read in a loop.
+        /// Reads one record as writeTransferRecord writes it and merges it by addEntry's rules;
+        /// false when the packet holds no more.
         /// </summary>
         public bool readTransferRecord(PacketReader reader)
         {
-            if (reader.BaseStream.CanSeek && reader.BaseStream.Position >= reader.BaseStream.Length)
+            if (reader.BaseStream.Position >= reader.BaseStream.Length)
                 return false;
-            int board;
-            string gamertag;
-            int score;
-            try
-            {
-                board = reader.ReadInt32();
-                gamertag = reader.ReadString();
-                score = reader.ReadInt32();
-            }
-            catch (EndOfStreamException)
-            {
-                return false;
-            }
-            addEntry(board, new TopScoreEntry(gamertag, score), null);
+            addEntry(reader.ReadInt32(), new TopScoreEntry(reader.ReadString(), reader.ReadInt32()), null);
             return true;
         }
         #endregion
