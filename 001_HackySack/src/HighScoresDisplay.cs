@@ -353,10 +353,10 @@ namespace Hacky_Sack
             pageIndex = PageIndex;
             if (pageIndex < 0)
                 pageIndex = 0;
-            if (!((pageIndex * page.Length + position.Length) < Game1.globalScoreBoards.getFullListSize(scoreBoardIndex)))
+            if (!((pageIndex * page.Length + position.Length) <= Game1.globalScoreBoards.getFullListSize(scoreBoardIndex)))
             {
-                // When the requested page would overrun the list, it becomes size / n: with 25
-                // entries and n = 10, page 2.
+                // When the requested page is not full, it becomes size / n: with 25 entries and
+                // n = 10, page 2. A full page stays, so 10 entries open on page 0.
                 pageIndex = Game1.globalScoreBoards.getFullListSize(scoreBoardIndex) / page.Length;
             }
             pageTitle = ((scoreBoardIndex == 0) ? "< KEEP UP: NORMAL >" : ((scoreBoardIndex == 1) ? "< KEEP UP: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: NORMAL >" : "< FREESTYLE: TIME TRIAL >")));
@@ -392,7 +392,7 @@ namespace Hacky_Sack
             pageIndex = PageIndex;
             if (pageIndex < 0)
                 pageIndex = 0;
-            if (!((pageIndex * page.Length + position.Length) < Game1.globalScoreBoards.getFilteredListSize(scoreBoardIndex,gamer)))
+            if (!((pageIndex * page.Length + position.Length) <= Game1.globalScoreBoards.getFilteredListSize(scoreBoardIndex,gamer)))
             {
                 pageIndex = Game1.globalScoreBoards.getFilteredListSize(scoreBoardIndex, gamer) / page.Length;
             }
