@@ -152,7 +152,7 @@ namespace Tests
         {
             openMore(3);
 
-            Assert.Contains("[Guide] Message from One to []: Hey, I'm playing an awesome indie game called Freestyle Football Trials.", output.ToString());
+            Assert.Contains("[Guide] Message from One to []: " + GameFixture.field(Game1.title.more, "tellFriendsMessage"), output.ToString());
             Assert.Equal(StandardMoreMenu.State.browse, Game1.title.more.getState);
         }
 
