@@ -32,13 +32,7 @@ namespace Tests
         public void startInARoundPausesAndTheHowToPlayPageDrawsWrappedTextInsideItsBox()
         {
             Gameplay gamePlay = Game1.gamePlay;
-            // The controls page that a session's first round opens by itself is left out.
-            fixture.onGame(() => { Game1.firstGame = false; });
-            fixture.toMainMenu();
-            foreach (string button in new[] { "A", "A", "A" }) fixture.tap(button);
-            Assert.True(fixture.waitFor(() => Game1.state == Game1.State.playingGame && (int)GameFixture.field(gamePlay, "stage") == 1, 900));
-            fixture.tap("A");
-            Assert.True(fixture.waitFor(() => GameFixture.field(gamePlay, "state").ToString() == "playingGame", 600));
+            fixture.toRound();
 
             fixture.tap("START");
             Assert.True(fixture.waitFor(() => (int)GameFixture.field(gamePlay, "pauseState") == 1, 300));

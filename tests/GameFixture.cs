@@ -128,6 +128,25 @@ namespace Tests
             Assert.True(waitFor(() => field(Game1.title, "state").ToString() == "title" && titleState() == StandardTitle.State.main, 600));
         }
 
+        /// <summary>
+        /// PLAY, KEEPY-UPPY (or FREESTYLE) and the mode screen's first choice, TIME TRIAL in the
+        /// trial, from the main menu; or, with menus false, only what follows a round started
+        /// otherwise: A moves the banner on once it is in. The controls page of a session's first
+        /// round is left out (firstGame, paused).
+        /// </summary>
+        public void toRound(bool freestyle = false, bool menus = true)
+        {
+            onGame(() => { Game1.firstGame = false; typeof(Gameplay).GetField("paused", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Game1.gamePlay, false); });
+            if (menus)
+            {
+                toMainMenu();
+                foreach (string button in freestyle ? new[] { "A", "DPADDOWN", "A", "A" } : new[] { "A", "A", "A" }) tap(button);
+            }
+            Assert.True(waitFor(() => Game1.state == Game1.State.playingGame && field(Game1.gamePlay, "state").ToString() == "preGame" && (int)field(Game1.gamePlay, "stage") == 1, 900));
+            tap("A");
+            Assert.True(waitFor(() => field(Game1.gamePlay, "state").ToString() == "playingGame", 600));
+        }
+
         public StandardTitle.State titleState()
         {
             return ((StandardTitle)field(Game1.title, "title")).getState;

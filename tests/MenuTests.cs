@@ -178,13 +178,10 @@ namespace Tests
                 Assert.Equal(2, prompts());
                 Assert.False(Game1.easterEgg);
 
-                // A round of TIME TRIAL: A skips its banner; on the first round of a run it opens
-                // on the controls page, which B closes; then B ends it.
+                // A round of TIME TRIAL, ended with B.
                 fixture.tap("DPADDOWN");
                 fixture.tap("A");
-                Assert.True(fixture.waitFor(() => Game1.state == Game1.State.playingGame && (int)GameFixture.field(Game1.gamePlay, "stage") == 1, 600));
-                fixture.tap("A");
-                Assert.True(fixture.waitFor(() => round() == "playingGame", 600));
+                fixture.toRound(menus: false);
                 for (int i = 0; i < 30 && round() != "postGame"; i++) fixture.tap("B");
                 // The results, then the replay prompt.
                 Assert.True(fixture.waitFor(() => round() == "postGame" && (int)GameFixture.field(Game1.gamePlay, "stage") == 8, 900));

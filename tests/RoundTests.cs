@@ -17,29 +17,10 @@ namespace Tests
         static string round() { return of(Game1.gamePlay, "state").ToString(); }
         static int stage() { return (int)of(Game1.gamePlay, "stage"); }
 
-        /// <summary>
-        /// PLAY, KEEPY-UPPY (or FREESTYLE) and TIME TRIAL, the mode the trial offers, from the main
-        /// menu; or, given an endurance round started with Game1's own call, only its banner. A
-        /// moves the banner on once it is in. The controls page of a session's first round is left
-        /// out (firstGame, paused).
-        /// </summary>
-        void toRound(bool freestyle = false, bool menus = true)
-        {
-            fixture.onGame(() => { Game1.firstGame = false; set(Game1.gamePlay, "paused", false); });
-            if (menus)
-            {
-                fixture.toMainMenu();
-                foreach (string button in freestyle ? new[] { "A", "DPADDOWN", "A", "A" } : new[] { "A", "A", "A" }) fixture.tap(button);
-            }
-            Assert.True(fixture.waitFor(() => Game1.state == Game1.State.playingGame && round() == "preGame" && stage() == 1, 900));
-            fixture.tap("A");
-            Assert.True(fixture.waitFor(() => round() == "playingGame", 600));
-        }
-
         [Fact]
         public void playKeepyUppyTimeTrialShowsItsBannerThenTheClockRuns()
         {
-            toRound();
+            fixture.toRound();
 
             Assert.Equal(Game1.GameType.keepUp, Game1.gameType);
             Assert.True(Game1.timeTrial);
@@ -51,7 +32,7 @@ namespace Tests
         [Fact]
         public void eachStickRaisesItsLegAndTheTriggerHoldsItUp()
         {
-            toRound();
+            fixture.toRound();
             Func<int, float> height = i => { float y = 0; fixture.onGame(() => y = ((Vector2[])of(Game1.player1, "ankleJoints"))[i].Y); return y; };
             float left = height(0), right = height(1);
             try
@@ -78,7 +59,7 @@ namespace Tests
         [Fact]
         public void aTouchOfTheFallingBallScoresOneOnce()
         {
-            toRound();
+            fixture.toRound();
             int first = 0, again = 0;
             // A touch needs the ball on its way down and clear of both feet; set so, in place of a
             // kick and the ball's fall.
@@ -100,7 +81,7 @@ namespace Tests
         [Fact]
         public void xMakesTheHudSeeThroughThenHidesItThenBringsItBack()
         {
-            toRound();
+            fixture.toRound();
             Func<bool> still = () => !(bool)of(Game1.gamePlay, "alteringHud");
 
             fixture.tap("X");
@@ -117,7 +98,7 @@ namespace Tests
         [Fact]
         public void aPutsTheBallBackOnTheRightFootAndBanksTheRun()
         {
-            toRound();
+            fixture.toRound();
             fixture.onGame(() => { Game1.gamePlay.updateCurrentScore(3); Game1.hackySack.boundingRect.X -= 300; });
 
             fixture.tap("A");
@@ -132,7 +113,7 @@ namespace Tests
         [Fact]
         public void bEndsTheRoundWithTheFinalScoreThenTheReplayPrompt()
         {
-            toRound();
+            fixture.toRound();
 
             fixture.tap("B");
             Assert.Equal("postGame", round());
@@ -145,7 +126,7 @@ namespace Tests
         [Fact]
         public void aNewRecordOffersTheBragAndYesSendsTheMessageToFriends()
         {
-            toRound();
+            fixture.toRound();
             fixture.onGame(() => Game1.gamePlay.updateCurrentScore((int)of(Game1.gamePlay, "personalBest") + 1));
             fixture.tap("B");
             Assert.True(fixture.waitFor(() => stage() == 2, 900));
@@ -166,11 +147,11 @@ namespace Tests
         [Fact]
         public void replayYesStartsTheSameModeAgainAndNoGoesBackToTheMenu()
         {
-            toRound(freestyle: true);
+            fixture.toRound(freestyle: true);
             fixture.tap("B");
             Assert.True(fixture.waitFor(() => stage() == 8, 900));
             fixture.tap("A");
-            toRound(menus: false);
+            fixture.toRound(menus: false);
             Assert.Equal("MEN'S FREESTYLE: TIME TRIAL", of(Game1.gamePlay, "eventSubType"));
 
             fixture.tap("B");
@@ -187,12 +168,12 @@ namespace Tests
             fixture.toSplash();
             // The trial offers no endurance round; Game1's own call starts one.
             fixture.onGame(() => Game1.startGame(new GameTime(), Game1.GameType.keepUp, false));
-            toRound(menus: false);
+            fixture.toRound(menus: false);
             fixture.onGame(() => set(Game1.gamePlay, "secondsLeft", 1));
             fixture.step(120);
             Assert.Equal("playingGame", round());
 
-            toRound();
+            fixture.toRound();
             fixture.onGame(() => set(Game1.gamePlay, "secondsLeft", 1));
             Assert.True(fixture.waitFor(() => round() == "postGame", 200));
             Assert.Equal("0 : 00", of(Game1.gamePlay, "timerString"));

@@ -15,32 +15,22 @@ namespace Tests
     {
         GameFixture fixture = GameFixture.get();
 
-        /// <summary>From the main menu: PLAY, KEEPY-UPPY, then TIME TRIAL, which the trial game picks itself.</summary>
-        void startKeepyUppyTimeTrial()
-        {
-            fixture.tap("A");
-            fixture.tap("A");
-            fixture.tap("A");
-            Assert.True(fixture.waitFor(() => Game1.state == Game1.State.playingGame && GameFixture.field(Game1.gamePlay, "state").ToString() == "playingGame", 900));
-        }
-
         [Fact]
         public void aRoundsScoreIsSavedLoadedBackShownUnderYAndInTheNextBanner()
         {
-            fixture.toMainMenu();
             string me = System.Environment.UserName;
             HighScoresDisplay ui = Game1.title.highScoresUI;
+            // Ten lower scores, so that the board has a second page; the boards are there once
+            // setup has run.
+            fixture.toMainMenu();
             fixture.onGame(() =>
             {
-                // No controls page over the round, as on every game after the first.
-                Game1.firstGame = false;
-                // Ten lower scores, so that the board has a second page.
                 for (int i = 1; i <= 10; i++)
                     Game1.globalScoreBoards.addEntry(1, new TopScoreEntry("filler " + i, i), null);
             });
 
             // A round scoring 25 touches, ended with B.
-            startKeepyUppyTimeTrial();
+            fixture.toRound();
             fixture.onGame(() => { Game1.gamePlay.updateCurrentScore(25); VirtualPad.press("B"); }, () => { VirtualPad.release("B"); });
             TopScoreEntry[] top = new TopScoreEntry[1];
             Assert.True(fixture.waitFor(() => Game1.globalScoreBoards.getFullListSize(1) == 11, 300));
@@ -82,7 +72,7 @@ namespace Tests
             Assert.True(fixture.waitFor(() => GameFixture.field(Game1.title, "state").ToString() == "title" && fixture.titleState() == StandardTitle.State.main, 300));
 
             // The next round's banner reads the board: the world record and the player's best.
-            startKeepyUppyTimeTrial();
+            fixture.toRound();
             Assert.Equal(me, GameFixture.field(Game1.gamePlay, "worldRecordName"));
             Assert.Equal("25", GameFixture.field(Game1.gamePlay, "worldRecordScore"));
             Assert.Equal(25, GameFixture.field(Game1.gamePlay, "personalBest"));
