@@ -62,9 +62,6 @@ public static unsafe class VirtualPad
     static delegate* unmanaged<void> sdlJoystickUpdate;
     static delegate* unmanaged<IntPtr> sdlGetError;
 
-    /// <summary>True once the pad is attached.</summary>
-    public static bool attached { get { return joystick != IntPtr.Zero; } }
-
     /// <summary>Attaches the pad to SDL (once; later calls do nothing). False if it could not.</summary>
     public static bool attach()
     {
