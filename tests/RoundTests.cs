@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using Hacky_Sack;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using MyFirstLibrary;
 using Xunit;
 
@@ -49,10 +50,15 @@ namespace Tests
 
                 VirtualPad.axis("RIGHTY", 0.5f);
                 Assert.True(fixture.waitFor(() => height(1) < right - 100, 300));
+
+                // While the right leg is steered, the left stick moves the left arm instead.
+                VirtualPad.axis("LEFTX", 0.5f);
+                Assert.True(fixture.waitFor(() => ((bool[])of(Game1.player1, "armMoved"))[0], 100));
+                Assert.False((bool)of(Game1.player1, "leftAnkleActive"));
             }
             finally
             {
-                foreach (string axis in new[] { "LEFTY", "RIGHTY", "TRIGGERLEFT" }) VirtualPad.axis(axis, 0);
+                foreach (string axis in new[] { "LEFTY", "RIGHTY", "LEFTX", "TRIGGERLEFT" }) VirtualPad.axis(axis, 0);
             }
         }
 
@@ -76,6 +82,37 @@ namespace Tests
 
             Assert.Equal(1, first);
             Assert.Equal(1, again);
+        }
+
+        /// <summary>
+        /// The ball meets the flat foot where both are drawn, and by the pixels of the ball that is
+        /// in play: the toe end overlapped touches, a ball just clear of the heel does not, and a
+        /// clear ball selected in place of the football touches nothing.
+        /// </summary>
+        [Fact]
+        public void theFootMeetsTheBallWhereBothAreDrawn()
+        {
+            fixture.toRound();
+            bool toe = false, heel = true, clear = true;
+            fixture.onGame(() =>
+            {
+                Rectangle foot = Game1.player1.trainerRect[1];
+                HackySack sack = new HackySack(GameFixture.game.Content.Load<Texture2D>("football"), new Texture2D(Game1.graphics.GraphicsDevice, 96, 96));
+                MethodInfo touches = typeof(HackySack).GetMethod("perPixelCollision", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<bool> touching = () => (bool)touches.Invoke(sack, new object[] { Game1.player1, 1 });
+                sack.boundingRect.Y = foot.Center.Y - sack.boundingRect.Height / 2;
+                sack.boundingRect.X = foot.Right - 16;
+                toe = touching();
+                sack.boundingRect.X = foot.Left - sack.boundingRect.Width - 16;
+                heel = touching();
+                sack.boundingRect.X = foot.Center.X - sack.boundingRect.Width / 2;
+                sack.selectBall(1);
+                clear = touching();
+            });
+
+            Assert.True(toe);
+            Assert.False(heel);
+            Assert.False(clear);
         }
 
         [Fact]
@@ -183,8 +220,8 @@ namespace Tests
         static void trick(string kind, int foot, float rotation, bool crossed)
         {
             Game1.player1.trainerRotation[foot] = rotation;
-            Game1.player1.trainerRect[crossed ? 1 : 0] = new Rectangle(0, 0, 40, 20);
-            Game1.player1.trainerRect[crossed ? 0 : 1] = new Rectangle(100, 0, 40, 20);
+            Game1.player1.trainerRect[crossed ? 1 : 0].X = 0;
+            Game1.player1.trainerRect[crossed ? 0 : 1].X = 100;
             typeof(HackySack).GetMethod("register" + kind + "Trick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Game1.hackySack, new object[] { Game1.player1, foot });
         }
 

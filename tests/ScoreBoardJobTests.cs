@@ -64,6 +64,10 @@ namespace Tests
             fixture.tap("Y");
             Assert.Equal(".....", ui.getGamerTag(1));
             Assert.Equal(me, ui.getGamerTag(0));
+            // Down on its last page leaves the filter on: no page of the full list follows.
+            fixture.tap("DPADDOWN");
+            fixture.tap("DPADDOWN");
+            Assert.Equal(me, ui.getGamerTag(0));
             fixture.tap("Y");
             Assert.Equal("filler 10", ui.getGamerTag(1));
             fixture.tap("DPADLEFT");

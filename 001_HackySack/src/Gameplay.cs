@@ -469,14 +469,14 @@ namespace Hacky_Sack
             replayComponentVects[1].Y = replayComponentVects[0].Y + (hudComponent.Height * replayHudScale);
             replayComponentVects[2].Y = replayComponentVects[1].Y + (hudComponent.Height * replayHudScale);
             bragStringVects[0] = Game1.font1.MeasureString(bragStrings[0]) * replayStringScale;
-            bragStringVects[0].X = replayComponentVects[0].X + (hudComponent.Width * replayHudScale) / 2 - replayStringVects[0].X / 2;
-            bragStringVects[0].Y = replayComponentVects[0].Y + (hudComponent.Height * replayHudScale) / 2 - replayStringVects[0].Y / 2;
+            bragStringVects[0].X = replayComponentVects[0].X + (hudComponent.Width * replayHudScale) / 2 - bragStringVects[0].X / 2;
+            bragStringVects[0].Y = replayComponentVects[0].Y + (hudComponent.Height * replayHudScale) / 2 - bragStringVects[0].Y / 2;
             bragStringVects[1] = Game1.font1.MeasureString(bragStrings[1]) * replayStringScale;
-            bragStringVects[1].X = replayComponentVects[1].X + (hudComponent.Width * replayHudScale) / 2 - replayStringVects[1].X / 2;
-            bragStringVects[1].Y = replayComponentVects[1].Y + (hudComponent.Height * replayHudScale) / 2 - replayStringVects[1].Y / 2;
+            bragStringVects[1].X = replayComponentVects[1].X + (hudComponent.Width * replayHudScale) / 2 - bragStringVects[1].X / 2;
+            bragStringVects[1].Y = replayComponentVects[1].Y + (hudComponent.Height * replayHudScale) / 2 - bragStringVects[1].Y / 2;
             bragStringVects[2] = Game1.font1.MeasureString(bragStrings[2]) * replayStringScale;
-            bragStringVects[2].X = replayComponentVects[2].X + (hudComponent.Width * replayHudScale) / 2 - replayStringVects[2].X / 2;
-            bragStringVects[2].Y = replayComponentVects[2].Y + (hudComponent.Height * replayHudScale) / 2 - replayStringVects[2].Y / 2;
+            bragStringVects[2].X = replayComponentVects[2].X + (hudComponent.Width * replayHudScale) / 2 - bragStringVects[2].X / 2;
+            bragStringVects[2].Y = replayComponentVects[2].Y + (hudComponent.Height * replayHudScale) / 2 - bragStringVects[2].Y / 2;
         }
         /// <summary>
         /// Update the brag ui.
@@ -845,7 +845,7 @@ namespace Hacky_Sack
                                                     "", "[OUTSIDE]", "" ,
                                                     "", "[SOLE]", "" ,
                                                     "", "[INSIDE]", "" ,
-                                                    "", "[SOLE]", "" ,
+                                                    "", "[TOE]", "" ,
                                                     "", "[OUTSIDE]", "" };
         private string[] trickListPosition = {  "", "[FOOT POSITION]", "",
                                                 "", "[NORMAL]", "" ,

@@ -21,7 +21,7 @@ namespace Hacky_Sack
         const float timerStep = 32;//ball gravity
         Texture2D ball;
         /// <summary>
-        /// Pixels of the football texture, read once in the constructor.
+        /// Pixels of the selected ball's texture, read again by selectBall.
         /// </summary>
         Color[] ballTextureData;//for per pixel collisions
         public Rectangle boundingRect;
@@ -95,6 +95,8 @@ namespace Hacky_Sack
                 case 0: ball = football; break;
                 case 1: ball = christmasPud; break;
             }
+            ballTextureData = new Color[ball.Width * ball.Height];
+            ball.GetData<Color>(ballTextureData);
             ballOrigin = new Vector2(ball.Width/2, ball.Height/2);
             // The bounding rect is the texture scaled by 0.5, e.g. a 64x64 texture gives 32x32.
             boundingRect.Width = (int)(ball.Width * ballScale);
@@ -218,10 +220,10 @@ namespace Hacky_Sack
             Matrix ballMatrix = Matrix.CreateTranslation(new Vector3(-ballOrigin, 0)) *
                 Matrix.CreateScale(ballScale) *
                 Matrix.CreateRotationZ(rotation) *
-                Matrix.CreateTranslation(new Vector3(new Vector2(boundingRect.X, boundingRect.Y), 0));
+                Matrix.CreateTranslation(new Vector3(new Vector2(boundingRect.Center.X, boundingRect.Center.Y), 0));
 
             // The ball transform applies left to right: centre the texture on the origin, scale,
-            // rotate, then place at the rect's top-left.
+            // rotate, then place at the rect's centre, where draw puts it.
             if (RectangleExtensions.IntersectPixels(player.trainerTransforms[rectIndex],
                                             player.trainerRect[rectIndex].Width, player.trainerRect[rectIndex].Height,
                                             player.textureData,
@@ -245,7 +247,7 @@ namespace Hacky_Sack
             Matrix ballMatrix = Matrix.CreateTranslation(new Vector3(-ballOrigin, 0)) *
                 Matrix.CreateScale(ballScale) *
                 Matrix.CreateRotationZ(rotation) *
-                Matrix.CreateTranslation(new Vector3(new Vector2(boundingRect.X, boundingRect.Y), 0));
+                Matrix.CreateTranslation(new Vector3(new Vector2(boundingRect.Center.X, boundingRect.Center.Y), 0));
 
             //has intersection compute depth and velocity vector to decrement for esimated collision response (bounce)
             Vector2 depth = RectangleExtensions.IntersectPixelsDepth(player.trainerTransforms[rectIndex],

@@ -228,10 +228,11 @@ namespace Hacky_Sack
                         pageIndex++;
                         setUpFilteredPage();
                     }
-                    else
+                    else if (!Gamer.SignedInGamers[Game1.controllingPlayers.returnControllingPlayer[0]].IsSignedInToLive)
                     {
-                        // The filter is turned off here without rebuilding, so the filtered page
-                        // stays on screen until the next setup.
+                        // Off Live the filter is turned off here without rebuilding, so the
+                        // filtered page stays on screen until the next setup. On its last page
+                        // the filter stays on.
                         friendsFilter = false;
                     }
                 }
@@ -359,7 +360,7 @@ namespace Hacky_Sack
                 // n = 10, page 2. A full page stays, so 10 entries open on page 0.
                 pageIndex = Game1.globalScoreBoards.getFullListSize(scoreBoardIndex) / page.Length;
             }
-            pageTitle = ((scoreBoardIndex == 0) ? "< KEEP UP: NORMAL >" : ((scoreBoardIndex == 1) ? "< KEEP UP: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: NORMAL >" : "< FREESTYLE: TIME TRIAL >")));
+            pageTitle = ((scoreBoardIndex == 0) ? "< KEEPY-UPPY: ENDURANCE >" : ((scoreBoardIndex == 1) ? "< KEEPY-UPPY: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: ENDURANCE >" : "< FREESTYLE: TIME TRIAL >")));
             titleVect = font.MeasureString(pageTitle) * fontScale;
             titleVect.X = highScoreTableRect.X + highScoreTableRect.Width * 0.2f;
             titleVect.Y = highScoreTableRect.Y + (2.5f * (highScoreTableRect.Height / 14f)) - titleVect.Y / 2f;
@@ -396,7 +397,7 @@ namespace Hacky_Sack
             {
                 pageIndex = Game1.globalScoreBoards.getFilteredListSize(scoreBoardIndex, gamer) / page.Length;
             }
-            pageTitle = ((scoreBoardIndex == 0) ? "< KEEP UP: NORMAL >" : ((scoreBoardIndex == 1) ? "< KEEP UP: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: NORMAL >" : "< FREESTYLE: TIME TRIAL >")));
+            pageTitle = ((scoreBoardIndex == 0) ? "< KEEPY-UPPY: ENDURANCE >" : ((scoreBoardIndex == 1) ? "< KEEPY-UPPY: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: ENDURANCE >" : "< FREESTYLE: TIME TRIAL >")));
             titleVect = font.MeasureString(pageTitle) * fontScale;
             titleVect.X = highScoreTableRect.X + highScoreTableRect.Width * 0.2f;
             titleVect.Y = highScoreTableRect.Y + (2.5f * (highScoreTableRect.Height / 14f)) - titleVect.Y / 2f;
@@ -429,7 +430,7 @@ namespace Hacky_Sack
             // pageIndex stays 0 whichever page the fill picks, so placeholder ranks are numbered
             // as if on page 0.
             pageIndex = 0;
-            pageTitle = ((scoreBoardIndex == 0) ? "< KEEP UP: NORMAL >" : ((scoreBoardIndex == 1) ? "< KEEP UP: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: NORMAL >" : "< FREESTYLE: TIME TRIAL >")));
+            pageTitle = ((scoreBoardIndex == 0) ? "< KEEPY-UPPY: ENDURANCE >" : ((scoreBoardIndex == 1) ? "< KEEPY-UPPY: TIME TRIAL >" : ((scoreBoardIndex == 2) ? "< FREESTYLE: ENDURANCE >" : "< FREESTYLE: TIME TRIAL >")));
             titleVect = font.MeasureString(pageTitle) * fontScale;
             titleVect.X = highScoreTableRect.X + highScoreTableRect.Width * 0.2f;
             titleVect.Y = highScoreTableRect.Y + (2.5f * (highScoreTableRect.Height / 14f)) - titleVect.Y / 2f;

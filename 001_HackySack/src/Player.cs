@@ -374,7 +374,7 @@ namespace Hacky_Sack
             lowerArm = ForeArm;
             lowerArmOrigin = new Vector2(lowerArm.Width / 2, lowerArm.Height / 4);
             upperArm = UpperArm;
-            upperArmOrigin = new Vector2(lowerArm.Width / 2, lowerArm.Height / 4);
+            upperArmOrigin = new Vector2(upperArm.Width / 2, upperArm.Height / 4);
             hand = Hand;
             handOrigin = new Vector2(hand.Width / 2, hand.Height / 2);
 
@@ -1276,12 +1276,11 @@ namespace Hacky_Sack
 
                         if (current.ThumbSticks.Left != Vector2.Zero)
                         {
-                            leftControlled = true;
-
                             // Only one leg can be steered at a time. If the other ankle is already
                             // active, this stick releases its own leg instead of moving it.
                             if (!rightAnkleActive)
                             {
+                                leftControlled = true;
                                 moveLeg(0, gametime);
                                 leftFootDown = false;
                                 leftAnkleActive = true;
@@ -1299,9 +1298,9 @@ namespace Hacky_Sack
 
                         if (current.ThumbSticks.Right != Vector2.Zero)
                         {
-                            rightControlled = true;
                             if (!leftAnkleActive)
                             {
+                                rightControlled = true;
                                 moveLeg(1, gametime);
                                 rightFootDown = false;
                                 rightAnkleActive = true;
@@ -1323,9 +1322,8 @@ namespace Hacky_Sack
                         {
                             leftAnkleActive = false;
 
-                            // This test sits inside !leftControlled, and that flag is set exactly
-                            // when this stick is off zero. So the arm branch as shown runs only
-                            // when the leg branch did not.
+                            // leftControlled is set only when this stick steered its leg, so a
+                            // stick off zero whose leg is held back moves the arm.
                             if (current.ThumbSticks.Left != Vector2.Zero)
                             {
                                 moveArm(0, gametime);
@@ -2639,10 +2637,10 @@ namespace Hacky_Sack
                 trainerRect[i].X = (int)(ankleJoints[i].X - trainerRect[i].Width / 2);
                 trainerRect[i].Y = (int)(ankleJoints[i].Y - trainerRect[i].Height / 2);
                 // The matrix moves the trainer's centre to the origin, rotates it, and then moves
-                // it to the rectangle corner. Callers can then map texture pixels to world space
-                // with it.
+                // it to the rectangle centre, where it is drawn. Callers can then map texture
+                // pixels to world space with it.
                 trainerTransforms[i] = Matrix.CreateTranslation(new Vector3(-trainersOrigin, 0)) * Matrix.CreateRotationZ(trainerRotation[i]) * 
-                    Matrix.CreateTranslation(new Vector3(new Vector2(trainerRect[i].X, trainerRect[i].Y), 0));
+                    Matrix.CreateTranslation(new Vector3(new Vector2(trainerRect[i].Center.X, trainerRect[i].Center.Y), 0));
 
                 lowerLegRect[i].X = (int)(kneeJoints[i].X - lowerLegRect[i].Width / 2);
                 // Limb sprites pivot a quarter of the way down their height. The rectangle is

@@ -134,6 +134,8 @@ namespace Hacky_Sack
                 if (d != null)
                     if (d.IsConnected)
                     {
+                        // DoSaveGame and DoLoadGame use the device field, so it takes the choice.
+                        device = d;
                         // Order matters: DoOpen opens demobinary.sav with FileMode.Open, so
                         // DoCreate must run before it, and DoDelete runs after DoEnumerate so the
                         // file is listed before it is removed.
@@ -169,6 +171,8 @@ namespace Hacky_Sack
         }
         public void DoSaveGame()
         {
+            StorageContainer container = null;
+            Stream stream = null;
             try
             {
                 // Open a storage container.
@@ -177,7 +181,7 @@ namespace Hacky_Sack
                 // Wait for the WaitHandle to become signaled.
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = device.EndOpenContainer(result);
+                container = device.EndOpenContainer(result);
 
                 // Close the wait handle.
                 result.AsyncWaitHandle.Close();
@@ -192,7 +196,7 @@ namespace Hacky_Sack
                     container.DeleteFile(filename);
 
                 // Create the file.
-                Stream stream = container.CreateFile(filename);
+                stream = container.CreateFile(filename);
                 // Write the score boards as binary data into the stream.
                 BinaryWriter writer = new BinaryWriter(stream);
                 // The byte layout is defined by save here and by the
@@ -210,6 +214,14 @@ namespace Hacky_Sack
 
                 //doesn't care if it wasn't possible to save the game
             }
+            finally
+            {
+                // A write that throws still closes the file and the container.
+                if (stream != null)
+                    stream.Close();
+                if (container != null)
+                    container.Dispose();
+            }
         }
 
         /// <summary>
@@ -219,6 +231,8 @@ namespace Hacky_Sack
         /// </summary>
         public void DoLoadGame()
         {
+            StorageContainer container = null;
+            Stream stream = null;
             try
             {
                 // Open a storage container.
@@ -227,7 +241,7 @@ namespace Hacky_Sack
                 // Wait for the WaitHandle to become signaled.
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = device.EndOpenContainer(result);
+                container = device.EndOpenContainer(result);
 
                 // Close the wait handle.
                 result.AsyncWaitHandle.Close();
@@ -247,7 +261,7 @@ namespace Hacky_Sack
                 }
 
                 // Open the file.
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                stream = container.OpenFile(filename, FileMode.Open);
 
                 // Read the score boards back from the binary data in the stream
                 BinaryReader reader = new BinaryReader(stream);
@@ -264,6 +278,14 @@ namespace Hacky_Sack
             {
                 Game1.globalScoreBoards = new HSTopScoreListContainer(4, 1000);
                 //doesn't care if it wasn't possible to load the game
+            }
+            finally
+            {
+                // A read that throws still closes the file and the container.
+                if (stream != null)
+                    stream.Close();
+                if (container != null)
+                    container.Dispose();
             }
         }
         /// <summary>

@@ -79,7 +79,8 @@ namespace MyFirstLibrary
 
         /// <summary>
         /// Swings rotation back and forth, one step per call. On passing plus or minus maxRotation
-        /// the direction flips, and a new limit and speed are drawn. The speed is 0.05 to 0.09.
+        /// the direction flips, and a new limit and speed are drawn. The limit is 0.1 or 0.2 and the
+        /// speed 0.05 to 0.09.
         /// </summary>
         public void wobble()
         {
@@ -88,7 +89,7 @@ namespace MyFirstLibrary
                 rotation += rotationSpeed;
                 if (rotation > maxRotation)
                 {
-                    maxRotation = (float)random.Next(1, 2) / 10;
+                    maxRotation = (float)random.Next(1, 3) / 10;
                     rotationSpeed = (float)random.Next(5, 10) / 100;
                     rotateLeft = false;
                 }
@@ -98,7 +99,7 @@ namespace MyFirstLibrary
                 rotation -= rotationSpeed;
                 if (rotation < -maxRotation)
                 {
-                    maxRotation = (float)random.Next(1, 2) / 10;
+                    maxRotation = (float)random.Next(1, 3) / 10;
                     rotationSpeed = (float)random.Next(5, 10) / 100;
                     rotateLeft = true;
                 }
@@ -117,7 +118,7 @@ namespace MyFirstLibrary
             if (bounds.Width*zoom < viewport.Width)
             {
                 zoom = ((float)viewport.Width)/((float)bounds.Width);
-                centre.X = bounds.Width/2;
+                centre.X = bounds.Center.X;
             }
             else
             {
@@ -137,7 +138,7 @@ namespace MyFirstLibrary
             {
                 if (centre.Y +(viewport.Height/2)/zoom != bounds.Bottom)
                 {
-                    centre.Y = bounds.Height - (viewport.Height / 2) / zoom;
+                    centre.Y = bounds.Bottom - (viewport.Height / 2) / zoom;
                 }
             }
             // This vertical check can raise zoom again after X was already clamped with the
@@ -145,13 +146,13 @@ namespace MyFirstLibrary
             if (bounds.Height * zoom < viewport.Height)
             {
                 zoom = ((float)viewport.Height) / ((float)bounds.Height);
-                centre.Y = bounds.Height / 2;
+                centre.Y = bounds.Center.Y;
             }
             else
             {
                 if (centre.Y + (viewport.Height / 2) / zoom > bounds.Bottom)
                 {
-                    centre.Y = bounds.Height - (viewport.Height / 2) / zoom;
+                    centre.Y = bounds.Bottom - (viewport.Height / 2) / zoom;
                 }
                 else if (centre.Y - (viewport.Height / 2) / zoom < bounds.Y)
                 {

@@ -288,9 +288,8 @@ namespace MyFirstLibrary
             bool left = (Math.Abs(depthLeft) < depthRight) ? true : false;
             bool top = (Math.Abs(depthTop) < depthBottom) ? true : false;
 
-            // The span is inclusive of neither edge, so a single pixel overlap gives a size of 0
-            // and a result of zero.
-            Vector2 result = new Vector2(depthRight - depthLeft, depthBottom - depthTop);
+            // The span counts both edge pixels, so a single pixel overlap gives a size of 1.
+            Vector2 result = new Vector2(depthRight - depthLeft + 1, depthBottom - depthTop + 1);
 
             if (!left)
                 result.X = -result.X;
