@@ -21,7 +21,7 @@ namespace Hacky_Sack
         const float timerStep = 32;//ball gravity
         Texture2D ball;
         /// <summary>
-        /// Pixels of the selected ball's texture, read again by selectBall.
+        /// Pixels of the selected ball's texture, read by selectBall.
         /// </summary>
         Color[] ballTextureData;//for per pixel collisions
         public Rectangle boundingRect;
@@ -77,10 +77,6 @@ namespace Hacky_Sack
             football = Football;
             christmasPud = ChristmasPud;
 
-            //get ball texture data for collisionns
-            ballTextureData = new Color[football.Width * football.Height];
-            football.GetData<Color>(ballTextureData);
-
             // football must be set before this, since selectBall reads the chosen texture's size.
             selectBall(0);
         }
@@ -95,6 +91,7 @@ namespace Hacky_Sack
                 case 0: ball = football; break;
                 case 1: ball = christmasPud; break;
             }
+            //get ball texture data for collisionns
             ballTextureData = new Color[ball.Width * ball.Height];
             ball.GetData<Color>(ballTextureData);
             ballOrigin = new Vector2(ball.Width/2, ball.Height/2);
