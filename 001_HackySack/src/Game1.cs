@@ -215,14 +215,14 @@ namespace Hacky_Sack
 
             string[] creds = { "CREDITS", "GAME DESIGN, PROGRAMMING AND ART", "SAM TAYLOR" };
             string[] sound = { "SOUND EFFECTS AND TITLE MUSIC", "http://www.freesfx.co.uk" };
-            string[] part1 = { "MUSIC TRACK: ADESTE FIDELES", "http://www.playonloop.com" };
+            string[] music = { "MUSIC TRACK: ADESTE FIDELES", "http://www.playonloop.com" };
             string[] testers = { "PLAY TESTERS", "CHRIS MORGAN", "PAT JORDAN" };
             string[] message = { "STILL READING? HERE'S A SECRET", "WHEN SELECTING ENDURANCE OR TIME TRIAL", "PRESS Y 5 TIMES FOR SOME FESTIVE FUN!", };
 
 
             title.more.credits.setUpCredits(new List<string>[] { new List<string> (creds), 
                                                                  new List<string> (sound), 
-                                                                 new List<string> (part1),
+                                                                 new List<string> (music),
                                                                  new List<string> (testers),
                                                                  new List<string> (message)});
 

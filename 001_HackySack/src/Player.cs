@@ -64,7 +64,7 @@ namespace Hacky_Sack
         private float bodyAxisRotation = 0;
         private float baseBodyAxisRotationSpeed = 0.02f;
         private float bodyAxisRotationSpeed = 0.02f;
-        private bool fallingLeft;
+        private bool fallingRight;
 
         #region Head
         private Vector2 headVect = new Vector2();
@@ -2310,7 +2310,7 @@ namespace Hacky_Sack
                 impactVect.Y--;
             }
             impactVect = impact;
-            fallingLeft = impactVect.X > 0;
+            fallingRight = impactVect.X > 0;
             state = State.knockdown;
             timer = baseTime;
 
@@ -2325,7 +2325,7 @@ namespace Hacky_Sack
         {
             bodyAxisRotationSpeed = rotationSpeed;
             impactVect = impact;
-            fallingLeft = impactVect.X > 0;
+            fallingRight = impactVect.X > 0;
             state = State.knockdown;
             // Starting the timer full means gravity gains its first unit only after a full 80 ms
             // of falling.
@@ -2428,7 +2428,7 @@ namespace Hacky_Sack
             // horizontal.
             if (Math.Abs(bodyAxisRotation) < 1.57f)
             {
-                bodyAxisRotation += fallingLeft ? bodyAxisRotationSpeed : -bodyAxisRotationSpeed;
+                bodyAxisRotation += fallingRight ? bodyAxisRotationSpeed : -bodyAxisRotationSpeed;
             }
 
 
@@ -3405,38 +3405,38 @@ namespace Hacky_Sack
             #endregion
             #region Limbs
             #region Legs
-            foreach (SpriteEffects SpriteEffects in new SpriteEffects[] { SpriteEffects.None, SpriteEffects.FlipHorizontally })
+            foreach (SpriteEffects spriteEffects in new SpriteEffects[] { SpriteEffects.None, SpriteEffects.FlipHorizontally })
             {
-                upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].X += upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
-                upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Y += upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
+                upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].X += upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
+                upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Y += upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
                 // The crowd legs use the fixed texture origins set in the constructor, not origins
                 // taken from the scaled rectangle.
-                Game1.spriteBatch.Draw(upperLeg, upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1], null, skinColor,
-                    upperLegRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], upperLegOrigin, SpriteEffects.None, 0);
-                Game1.spriteBatch.Draw(upperLegClothes, upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1], upperLegClothesSourceRect, upperLegClothColor,
-                    upperLegRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], upperLegOrigin, SpriteEffects, 0);
-                upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].X -= upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
-                upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Y -= upperLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
+                Game1.spriteBatch.Draw(upperLeg, upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1], null, skinColor,
+                    upperLegRotation[spriteEffects == SpriteEffects.None ? 0 : 1], upperLegOrigin, SpriteEffects.None, 0);
+                Game1.spriteBatch.Draw(upperLegClothes, upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1], upperLegClothesSourceRect, upperLegClothColor,
+                    upperLegRotation[spriteEffects == SpriteEffects.None ? 0 : 1], upperLegOrigin, spriteEffects, 0);
+                upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].X -= upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
+                upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Y -= upperLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
 
-                lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].X += lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
-                lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Y += lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
-                Game1.spriteBatch.Draw(lowerLeg, lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1], null, skinColor,
-                    lowerLegRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], lowerLegOrigin, SpriteEffects.None, 0);
-                Game1.spriteBatch.Draw(lowerLegClothes, lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1], lowerLegClothesSourceRect, lowerLegClothColor,
-                    lowerLegRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], lowerLegOrigin, SpriteEffects.None, 0);
-                lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].X -= lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
-                lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Y -= lowerLegRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
+                lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].X += lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
+                lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Y += lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
+                Game1.spriteBatch.Draw(lowerLeg, lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1], null, skinColor,
+                    lowerLegRotation[spriteEffects == SpriteEffects.None ? 0 : 1], lowerLegOrigin, SpriteEffects.None, 0);
+                Game1.spriteBatch.Draw(lowerLegClothes, lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1], lowerLegClothesSourceRect, lowerLegClothColor,
+                    lowerLegRotation[spriteEffects == SpriteEffects.None ? 0 : 1], lowerLegOrigin, SpriteEffects.None, 0);
+                lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].X -= lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
+                lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Y -= lowerLegRect[spriteEffects == SpriteEffects.None ? 0 : 1].Height / 4;
 
-                trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].X += trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
-                trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Y += trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Height / 2;
-                Game1.spriteBatch.Draw(trainers, trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1], trainersBaseSourceRect, Color.White,
-                    trainerRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], trainersOrigin, SpriteEffects.None, 0);
-                Game1.spriteBatch.Draw(trainers, trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1], trainersPatternSourceRect, trainersBaseColor,
-                    trainerRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], trainersOrigin, SpriteEffects.None, 0);
-                Game1.spriteBatch.Draw(trainers, trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1], trainersPattern2SourceRect, trainersPatternColor,
-                    trainerRotation[SpriteEffects == SpriteEffects.None ? 0 : 1], trainersOrigin, SpriteEffects.None, 0);
-                trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].X -= trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
-                trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Y -= trainerRect[SpriteEffects == SpriteEffects.None ? 0 : 1].Height / 2;
+                trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].X += trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
+                trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].Y += trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].Height / 2;
+                Game1.spriteBatch.Draw(trainers, trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1], trainersBaseSourceRect, Color.White,
+                    trainerRotation[spriteEffects == SpriteEffects.None ? 0 : 1], trainersOrigin, SpriteEffects.None, 0);
+                Game1.spriteBatch.Draw(trainers, trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1], trainersPatternSourceRect, trainersBaseColor,
+                    trainerRotation[spriteEffects == SpriteEffects.None ? 0 : 1], trainersOrigin, SpriteEffects.None, 0);
+                Game1.spriteBatch.Draw(trainers, trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1], trainersPattern2SourceRect, trainersPatternColor,
+                    trainerRotation[spriteEffects == SpriteEffects.None ? 0 : 1], trainersOrigin, SpriteEffects.None, 0);
+                trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].X -= trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].Width / 2;
+                trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].Y -= trainerRect[spriteEffects == SpriteEffects.None ? 0 : 1].Height / 2;
             }
             #endregion
             #region Arms

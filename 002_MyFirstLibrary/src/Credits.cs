@@ -207,7 +207,7 @@ namespace MyFirstLibrary
         private float selectedTextScale = 1;
         private bool increaseScale = true;
 
-        private Vector2 word;
+        private Vector2 wordSize;
         private Vector2 transientWordSelection;
 
         public void update(GameTime gameTime)
@@ -226,53 +226,53 @@ namespace MyFirstLibrary
 
         public void draw(SpriteBatch spriteBatch, SpriteFont font, string stretchedWord, Vector2 position)
         {
-            word = font.MeasureString(stretchedWord);
-            transientWordSelection = new Vector2(position.X + word.X / 2, position.Y + word.Y / 2);
-            word *= selectedTextScale;
-            transientWordSelection.X -= word.X / 2;
-            transientWordSelection.Y -= word.Y / 2;
+            wordSize = font.MeasureString(stretchedWord);
+            transientWordSelection = new Vector2(position.X + wordSize.X / 2, position.Y + wordSize.Y / 2);
+            wordSize *= selectedTextScale;
+            transientWordSelection.X -= wordSize.X / 2;
+            transientWordSelection.Y -= wordSize.Y / 2;
 
             spriteBatch.DrawString(font, stretchedWord, transientWordSelection, Color.White,
                 0, Vector2.Zero, selectedTextScale, SpriteEffects.None, 0);
         }
         public void draw(SpriteBatch spriteBatch, SpriteFont font, string stretchedWord, Vector2 position, Color color)
         {
-            word = font.MeasureString(stretchedWord);
-            transientWordSelection = new Vector2(position.X + word.X / 2, position.Y + word.Y / 2);
-            word *= selectedTextScale;
-            transientWordSelection.X -= word.X / 2;
-            transientWordSelection.Y -= word.Y / 2;
+            wordSize = font.MeasureString(stretchedWord);
+            transientWordSelection = new Vector2(position.X + wordSize.X / 2, position.Y + wordSize.Y / 2);
+            wordSize *= selectedTextScale;
+            transientWordSelection.X -= wordSize.X / 2;
+            transientWordSelection.Y -= wordSize.Y / 2;
 
             spriteBatch.DrawString(font, stretchedWord, transientWordSelection, color,
                 0, Vector2.Zero, selectedTextScale, SpriteEffects.None, 0);
         }
         public void draw(SpriteBatch spriteBatch, SpriteFont font, string stretchedWord, Vector2 position, float scale)
         {
-            word = font.MeasureString(stretchedWord) * scale;
-            transientWordSelection = new Vector2(position.X + word.X / 2, position.Y + word.Y / 2);
+            wordSize = font.MeasureString(stretchedWord) * scale;
+            transientWordSelection = new Vector2(position.X + wordSize.X / 2, position.Y + wordSize.Y / 2);
 
-            float temp = scale - (1 - selectedTextScale);
-            word = font.MeasureString(stretchedWord) * temp;
+            float pulsedScale = scale - (1 - selectedTextScale);
+            wordSize = font.MeasureString(stretchedWord) * pulsedScale;
 
-            transientWordSelection.X -= word.X / 2;
-            transientWordSelection.Y -= word.Y / 2;
+            transientWordSelection.X -= wordSize.X / 2;
+            transientWordSelection.Y -= wordSize.Y / 2;
 
             spriteBatch.DrawString(font, stretchedWord, transientWordSelection, Color.White,
-                0, Vector2.Zero, temp, SpriteEffects.None, 0);
+                0, Vector2.Zero, pulsedScale, SpriteEffects.None, 0);
         }
         public void draw(SpriteBatch spriteBatch, SpriteFont font, string stretchedWord, Vector2 position, float scale, Color color)
         {
-            word = font.MeasureString(stretchedWord) * scale;
-            transientWordSelection = new Vector2(position.X + word.X / 2, position.Y + word.Y / 2);
+            wordSize = font.MeasureString(stretchedWord) * scale;
+            transientWordSelection = new Vector2(position.X + wordSize.X / 2, position.Y + wordSize.Y / 2);
 
-            float temp = scale - (1 - selectedTextScale);
-            word = font.MeasureString(stretchedWord) * temp;
+            float pulsedScale = scale - (1 - selectedTextScale);
+            wordSize = font.MeasureString(stretchedWord) * pulsedScale;
 
-            transientWordSelection.X -= word.X / 2;
-            transientWordSelection.Y -= word.Y / 2;
+            transientWordSelection.X -= wordSize.X / 2;
+            transientWordSelection.Y -= wordSize.Y / 2;
 
             spriteBatch.DrawString(font, stretchedWord, transientWordSelection, color,
-                0, Vector2.Zero, temp, SpriteEffects.None, 0);
+                0, Vector2.Zero, pulsedScale, SpriteEffects.None, 0);
         }
     }
 }

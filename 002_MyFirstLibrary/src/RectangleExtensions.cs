@@ -198,11 +198,11 @@ namespace MyFirstLibrary
             // world space and then into B's local space
             Matrix transformAToB = transformA * Matrix.Invert(transformB);
 
-            // Despite their names, these two are the per-column and per-row steps, and changeToA
-            // is the start of the current row.
-            Vector2 positionInA = Vector2.TransformNormal(Vector2.UnitX, transformAToB);
-            Vector2 positionInB = Vector2.TransformNormal(Vector2.UnitY, transformAToB);
-            Vector2 changeToA = Vector2.Transform(Vector2.Zero, transformAToB);
+            // Movement in B's local space for one pixel step along A's x and y axes
+            Vector2 columnStep = Vector2.TransformNormal(Vector2.UnitX, transformAToB);
+            Vector2 rowStep = Vector2.TransformNormal(Vector2.UnitY, transformAToB);
+            // Position of A's top left pixel in B's local space
+            Vector2 rowStartInB = Vector2.Transform(Vector2.Zero, transformAToB);
 
             //Collection of points of intersection
             List<Vector2> _intersectionPoints = new List<Vector2>();
@@ -210,12 +210,12 @@ namespace MyFirstLibrary
             // For each column\row of pixels in sprite A
             for (int yA = 0; yA < heightA; yA++)
             {
-                Vector2 row_position = changeToA;
+                Vector2 positionInB = rowStartInB;
                 for (int xA = 0; xA < widthA; xA++)
                 {
                     // Round to the nearest pixel
-                    int xB = (int)Math.Round(row_position.X);
-                    int yB = (int)Math.Round(row_position.Y);
+                    int xB = (int)Math.Round(positionInB.X);
+                    int yB = (int)Math.Round(positionInB.Y);
 
                     // If the pixel lies within the bounds of sprite B
                     if (0 <= xB && xB < widthB &&
@@ -234,10 +234,10 @@ namespace MyFirstLibrary
                         }
                     }
 
-                    row_position += positionInA;
+                    positionInB += columnStep;
                 }
 
-                changeToA += positionInB;
+                rowStartInB += rowStep;
             }
 
             if (_intersectionPoints.Count == 0)

@@ -56,10 +56,10 @@ namespace MyFirstLibrary
 
             // The pulse is added as an offset, not a factor: scale 2 with pulse 1.03 gives 2.03,
             // so the relative swing shrinks as scale grows.
-            float aPerfectlyScaledNumberThatAddsUpTo1 = scale - (1 - selectedPictureScale);
+            float pulsedScale = scale - (1 - selectedPictureScale);
 
-            textureSize.X = texture.Width * aPerfectlyScaledNumberThatAddsUpTo1;
-            textureSize.Y = texture.Height * aPerfectlyScaledNumberThatAddsUpTo1;
+            textureSize.X = texture.Width * pulsedScale;
+            textureSize.Y = texture.Height * pulsedScale;
 
             // Subtracting half the pulsed size from the centre of the unpulsed image keeps the
             // pulse centred on the same point.
@@ -68,7 +68,7 @@ namespace MyFirstLibrary
 
             //draw texture scaled and positioned at the relevant position, which will alter in subsequent
             //draw commands depending on the scale
-            spriteBatch.Draw(texture, transientTextureSelection, null, Color.White, 0, Vector2.Zero, aPerfectlyScaledNumberThatAddsUpTo1
+            spriteBatch.Draw(texture, transientTextureSelection, null, Color.White, 0, Vector2.Zero, pulsedScale
                 , SpriteEffects.None, 0);
         }
 
@@ -81,17 +81,17 @@ namespace MyFirstLibrary
             transientTextureSelection = new Vector2(position.X + textureSize.X / 2,
                 position.Y + textureSize.Y / 2);
 
-            float aPerfectlyScaledNumberThatAddsUpTo1 = scale - (1 - selectedPictureScale);
+            float pulsedScale = scale - (1 - selectedPictureScale);
 
-            textureSize.X = texture.Width * aPerfectlyScaledNumberThatAddsUpTo1;
-            textureSize.Y = texture.Height * aPerfectlyScaledNumberThatAddsUpTo1;
+            textureSize.X = texture.Width * pulsedScale;
+            textureSize.Y = texture.Height * pulsedScale;
 
             transientTextureSelection.X -= textureSize.X / 2;
             transientTextureSelection.Y -= textureSize.Y / 2;
 
             //draw texture scaled and positioned at the relevant position, which will alter in subsequent
             //draw commands depending on the scale
-            spriteBatch.Draw(texture, transientTextureSelection, null, color, 0, Vector2.Zero, aPerfectlyScaledNumberThatAddsUpTo1
+            spriteBatch.Draw(texture, transientTextureSelection, null, color, 0, Vector2.Zero, pulsedScale
                 , SpriteEffects.None, 0);
         }
     }
