@@ -1262,9 +1262,9 @@ namespace Hacky_Sack
             secondsLeft = Time;
             // This formats the time as minutes and zero-padded seconds. For example, 120 seconds
             // becomes "2 : 00" and 65 seconds becomes "1 : 05".
-            int tempQuo = secondsLeft / 60;
-            int tempRem = secondsLeft % 60;
-            timerString = (timerString = tempQuo.ToString() + " : " + (tempRem < 10 ? "0" + tempRem.ToString() : tempRem.ToString()));
+            int minutes = secondsLeft / 60;
+            int seconds = secondsLeft % 60;
+            timerString = minutes.ToString() + " : " + (seconds < 10 ? "0" + seconds.ToString() : seconds.ToString());
             timerStringVect = Game1.font1.MeasureString(timerString) * timerScale;
             // This centres the text on timerCentre. updateTimerStringVect and updateHUDTimerVects
             // later right-align it inside the timer HUD instead.
@@ -1289,9 +1289,9 @@ namespace Hacky_Sack
                     // stretch the clock.
                     timer += 1000;
                     secondsLeft--;
-                    int tempQuo = secondsLeft / 60;
-                    int tempRem = secondsLeft % 60;
-                    timerString = (timerString = tempQuo.ToString() + " : " + (tempRem < 10 ? "0" + tempRem.ToString() : tempRem.ToString()));
+                    int minutes = secondsLeft / 60;
+                    int seconds = secondsLeft % 60;
+                    timerString = minutes.ToString() + " : " + (seconds < 10 ? "0" + seconds.ToString() : seconds.ToString());
                     updateTimerStringVect();
                     // When time runs out, the final run is banked before the post game starts,
                     // just as on B.

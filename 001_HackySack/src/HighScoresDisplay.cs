@@ -53,7 +53,6 @@ namespace Hacky_Sack
             // This rectangle is never moved afterwards, so the icon stays at the resting corner
             // and does not slide with the table.
             hackySackIconRect = new Rectangle(highScoreTableRect.X,highScoreTableRect.Y,(int)(hackySackIcon.Width*0.35f),(int)(hackySackIcon.Height*0.35f));
-            Vector2 fontSize = Vector2.Zero;
             mainTitleVect = font.MeasureString(mainTitle)*mainTitleScale;
             mainTitleVect.X = highScoreTableRect.X + highScoreTableRect.Width * 0.2f;
             // The table height is split into 14 rows: the main title is centred on row 1, the page

@@ -1613,8 +1613,6 @@ namespace Hacky_Sack
         /// </summary>
         private void moveLeg(int i, GameTime gameTime)
         {
-            int other = i == 0 ? 1 : 0;
-
             oldLegMovement[i] = legMovement[i];
 
             legMovement[i] = (i == 0 ? current.ThumbSticks.Left : current.ThumbSticks.Right) * legAccelerationMax;
@@ -1663,8 +1661,6 @@ namespace Hacky_Sack
         /// </summary>
         private void moveLeg(int i, GameTime gameTime, Vector2 movement)
         {
-            int other = i == 0 ? 1 : 0;
-
             oldLegMovement[i] = legMovement[i];
 
             legMovement[i] = movement;
@@ -2110,8 +2106,6 @@ namespace Hacky_Sack
         {
             armMoved[i] = true;
 
-            int other = i == 0 ? 1 : 0;
-
             oldArmMovement[i] = armMovement[i];
 
             armMovement[i] = (i == 0 ? current.ThumbSticks.Left : current.ThumbSticks.Right) * armAccelerationMax;
@@ -2162,8 +2156,6 @@ namespace Hacky_Sack
         private void moveArm(int i, GameTime gameTime, Vector2 movement)
         {
             armMoved[i] = true;
-
-            int other = i == 0 ? 1 : 0;
 
             oldArmMovement[i] = armMovement[i];
 

@@ -537,7 +537,7 @@ namespace Hacky_Sack
             // X and width are recomputed here at a fixed 0.5 scale, which overrides the
             // titleBorderScale values from resetTitleBorder. Height still uses titleBorderScale.
             titleBorderRect.X = (int)(Game1.graphics.GraphicsDevice.Viewport.Bounds.Center.X - (titleBorder.Width / 2) * 0.5f);
-            titleBorderRect.Width = (int)((float)titleBorder.Width * 0.5f);
+            titleBorderRect.Width = (int)(titleBorder.Width * 0.5f);
             Game1.spriteBatch.Begin();
             Game1.spriteBatch.Draw(titleBorder, titleBorderRect, Color.White);
             Game1.spriteBatch.End();

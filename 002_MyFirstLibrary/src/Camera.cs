@@ -117,7 +117,7 @@ namespace MyFirstLibrary
         {
             if (bounds.Width*zoom < viewport.Width)
             {
-                zoom = ((float)viewport.Width)/((float)bounds.Width);
+                zoom = (float)viewport.Width / bounds.Width;
                 centre.X = bounds.Center.X;
             }
             else
@@ -145,7 +145,7 @@ namespace MyFirstLibrary
             // earlier zoom.
             if (bounds.Height * zoom < viewport.Height)
             {
-                zoom = ((float)viewport.Height) / ((float)bounds.Height);
+                zoom = (float)viewport.Height / bounds.Height;
                 centre.Y = bounds.Center.Y;
             }
             else

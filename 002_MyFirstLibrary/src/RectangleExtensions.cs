@@ -60,8 +60,8 @@ namespace MyFirstLibrary
         /// <returns></returns>
         public static int GetDistance(Rectangle A, Rectangle B)
         {
-            int distance_X = (int)Math.Abs(A.Center.X - B.Center.X);
-            int distance_Y = (int)Math.Abs(A.Center.Y - B.Center.Y);
+            int distance_X = Math.Abs(A.Center.X - B.Center.X);
+            int distance_Y = Math.Abs(A.Center.Y - B.Center.Y);
 
             // Result is truncated to an int; centres 3 and 4 apart give 5, and 1 and 1 give 1.
             return (int)Math.Sqrt(distance_X * distance_X + distance_Y * distance_Y);
