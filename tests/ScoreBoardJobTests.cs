@@ -94,7 +94,7 @@ namespace Tests
             string full = null, filtered = null;
             fixture.onGame(() =>
             {
-                Game1.globalScoreBoards = new HSTopScoreListContainer(4, 1000);
+                Game1.globalScoreBoards = new HSTopScoreListContainer(Game1.numberScoreBoards, Game1.scoresPerBoard);
                 try
                 {
                     for (int i = 0; i < 10; i++)

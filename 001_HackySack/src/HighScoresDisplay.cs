@@ -286,7 +286,7 @@ namespace Hacky_Sack
                 Game1.beep.Play();
                 scoreBoardIndex++;
                 pageIndex = 0;
-                if (scoreBoardIndex == 4)
+                if (scoreBoardIndex == Game1.numberScoreBoards)
                 {
                     scoreBoardIndex = 0;
                 }

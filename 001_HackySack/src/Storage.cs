@@ -256,7 +256,7 @@ namespace Hacky_Sack
                     container.Dispose();
                     // These are the same arguments as the catch fallback, so a missing save and an
                     // unreadable one start from the same empty shape.
-                    Game1.globalScoreBoards = new HSTopScoreListContainer(4,1000);
+                    Game1.globalScoreBoards = new HSTopScoreListContainer(Game1.numberScoreBoards, Game1.scoresPerBoard);
                     return;
                 }
 
@@ -276,7 +276,7 @@ namespace Hacky_Sack
             }
             catch (Exception ex)
             {
-                Game1.globalScoreBoards = new HSTopScoreListContainer(4, 1000);
+                Game1.globalScoreBoards = new HSTopScoreListContainer(Game1.numberScoreBoards, Game1.scoresPerBoard);
                 //doesn't care if it wasn't possible to load the game
             }
             finally

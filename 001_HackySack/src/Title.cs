@@ -474,9 +474,8 @@ namespace Hacky_Sack
                             if (Game1.globalScoreBoards == null)
                             {
                                 // With no usable device, empty boards are made in memory so the
-                                // rest of the game always has a container. The arguments are 4 and
-                                // 1000.
-                                Game1.globalScoreBoards = new HSTopScoreListContainer(4, 1000);
+                                // rest of the game always has a container.
+                                Game1.globalScoreBoards = new HSTopScoreListContainer(Game1.numberScoreBoards, Game1.scoresPerBoard);
                             }
                             setUpSelection++;
                         }
