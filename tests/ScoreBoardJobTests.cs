@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The scoreboards' jobs (issue 6) as Game1 joins them: a round's score goes onto its board and
+    /// The scoreboards' jobs as Game1 joins them: a round's score goes onto its board and
     /// into savegame.sav, comes back when the boards are loaded again, shows under Y on the main
     /// menu and in the next round's banner.
     /// </summary>

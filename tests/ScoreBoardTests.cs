@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules of HSTopScoreListContainer (issue 6), on containers of their own, without a game.
+    /// The rules of HSTopScoreListContainer, on containers of their own, without a game.
     /// </summary>
     public class ScoreBoardTests
     {
